@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class BoosterButton : MonoBehaviour
+{
+    private GameObject fade;
+
+    void Start()
+    {
+        // GameObject.Find only sees active objects, so "Fade" must start active.
+        fade = GameObject.Find("Fade");
+        fade.SetActive(false);
+    }
+
+    void Update()
+    {
+
+    }
+}
