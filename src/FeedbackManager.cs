@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using Firebase.Analytics;
 
 public class Feedback 
 {
@@ -27,7 +28,12 @@ public class FeedbackManager : MonoBehaviour
 
     public void SendFeedbackForm()
     {
-        
+        Username = UsernameText.text;
+        Form = FormText.text;
+        Feedback feedback = new Feedback { mailAddress = Username, form = Form };
+        FirebaseAnalytics.LogEvent(AnalyticsFields.FillFormSendButtonClicked,
+            new Parameter("mailAddress", feedback.mailAddress), new Parameter("form", feedback.form));
+        ThankYouPanel.SetActive(true);
     }
 
     public void LoadMenu()

@@ -191,7 +191,7 @@ public class GameManager : MonoBehaviour
     /// Duplicate instances destroy themselves before spawning a ship or subscribing to the
     /// collision event.
     /// </summary>
-    private void Start()
+    private void Awake()
     {
         if (instance != null && instance != this)
         {
@@ -202,7 +202,10 @@ public class GameManager : MonoBehaviour
         {
             instance = this;
         }
+    }
 
+    private void Start()
+    {
         // SelectedShipIndex must be a valid index into ShipList.
         PlayerObject = Instantiate(ShipList[ShipSelection.instance.SelectedShipIndex]);
         AnalyticsManager.instance.SendShipSelectionAnalytics(ShipSelection.instance.SelectedShipIndex);

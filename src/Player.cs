@@ -152,6 +152,10 @@ public class Player : MonoBehaviour
         // starts.
         SaveGameController.instance.SaveTotalGameSessions();
 
+        // Runs before InitializeProperties so the multiplier starts from MultiplierAmount before
+        // bonus checks change it.
+        PointManager.instance.CallSetMultiplier();
+
         InitializeProperties();
 
         gameStart = System.DateTime.Now;
@@ -163,10 +167,6 @@ public class Player : MonoBehaviour
         totalPasses = 0;
         totalPoints = 0;
         totalPlayTime = 0;
-
-        // Runs after InitializeProperties so the multiplier picks up MultiplierAmount after bonus
-        // checks have had a chance to change it.
-        PointManager.instance.CallSetMultiplier();
     }
 
     // Update is called once per frame

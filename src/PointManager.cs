@@ -58,6 +58,7 @@ public class PointManager : MonoBehaviour
         Player.instance.totalPasses += 1;
         // For example PointValue 10 and Multiplier 2 add 20 per pass.
         RecentPoints += PointValue * Multiplier;
+        Player.instance.totalPoints = RecentPoints;
         UIManager.instance.UpdateScore();
     }
 
@@ -68,8 +69,6 @@ public class PointManager : MonoBehaviour
         UIManager.instance.UpdateCoin();
 
         RecentPoints += value * Multiplier;
-        // totalPoints is only synced on coins, so points from passes after the last coin are not
-        // in the saved high score.
         Player.instance.totalPoints = RecentPoints;
 
         AudioController.instance.PlayCoinAudio();

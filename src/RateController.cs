@@ -66,11 +66,9 @@ public class RateController : MonoBehaviour
         else
         {
             Invoke("ClosePanel", 1.5f);
-            // This event is also sent again by ClosePanel, so a low rating logs it twice.
-            AnalyticsManager.instance.LowRatedCloseRatePanelAnalytics();
         }
-        // Sends the zero-based index, not the star count.
-        AnalyticsManager.instance.StarCountRatePanelAnaltytics(selectedRate);
+        // selectedRate is zero-based, so one is added for the star count.
+        AnalyticsManager.instance.StarCountRatePanelAnaltytics(selectedRate + 1);
     }
 
     void GoToStorePage()

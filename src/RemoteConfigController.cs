@@ -12,7 +12,7 @@ public class RemoteConfigController : MonoBehaviour
     /// Default values are set before the fetch is started, and only when Firebase dependencies
     /// report Available.
     /// </summary>
-    void Awake()
+    void Start()
     {
         Firebase.FirebaseApp.CheckDependencies();
         if (Firebase.FirebaseApp.CheckDependencies() == DependencyStatus.Available)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.EventSystems;
+using Firebase.Analytics;
 
 public class SceneController : MonoBehaviour
 {
@@ -10,6 +11,7 @@ public class SceneController : MonoBehaviour
 
     public void PlayButtonClicked()
     {
+        FirebaseAnalytics.LogEvent(AnalyticsFields.PlayButtonClicked);
 
         // LoadSceneAsync returns immediately, so the loading panel stays visible while the scene
         // loads.
@@ -37,6 +39,7 @@ public class SceneController : MonoBehaviour
 
     public void LoadMenu()
     {
+        FirebaseAnalytics.LogEvent(AnalyticsFields.FillFormButtonClicked);
         SceneManager.LoadScene("Feedback");
     }
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Firebase.Analytics;
 
 public class SplashUIManager : MonoBehaviour
 {
@@ -21,7 +22,7 @@ public class SplashUIManager : MonoBehaviour
 
     private void OnSettingsButtonClicked()
     {
-        
+        FirebaseAnalytics.LogEvent(AnalyticsFields.SettingsButtonClicked);
     }
 
     private void OnShareButtonClicked()
@@ -39,6 +40,7 @@ public class SplashUIManager : MonoBehaviour
 
     private void OnLeaderboardButtonClicked()
     {
+        FirebaseAnalytics.LogEvent(AnalyticsFields.LeaderboardButtonClicked);
         GPGSManager.instance.ShowLeaderboard();
         Debug.Log("LEADERBOARD CLICKED");
     }

@@ -104,6 +104,7 @@ public class UIManager : MonoBehaviour
 
     public void PauseButtonClicked()
     {
+        FirebaseAnalytics.LogEvent(AnalyticsFields.PauseButtonClicked);
         PauseButton.SetActive(false);
         PauseScreen.SetActive(true);
         GameManager.instance.PauseGame();
