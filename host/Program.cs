@@ -52,10 +52,10 @@ public static class Program
                 {
                     Engine.Report(e);
                 }
-                var scene = Engine.SceneName;
+                var loaded = Engine.ScenesLoaded;
                 Engine.Frame();
                 // A scene the click loaded gets the frame that starts its objects.
-                if (Engine.SceneName != scene) Engine.Frame();
+                if (Engine.ScenesLoaded != loaded) Engine.Frame();
                 break;
             case "type":
                 var field = Active<InputField>(argument);

@@ -197,7 +197,7 @@ public static class Scenes
         pool.Health = Pickup<Health>("Health", prefabs);
 
         var audio = Add<AudioController>("AudioController");
-        audio.Source = Add<AudioSource>("Music", audio.transform);
+        audio.Source = Add<AudioSource>("MusicSource", audio.transform);
         audio.MusicClips = new List<AudioClip> { Sound("Music1", 90), Sound("Music2", 120) };
         audio.CoinClip = Sound("Coin", 0.3f);
         audio.ShipMovementClip = Sound("ShipMovement", 1);

@@ -194,6 +194,7 @@ namespace UnityEngine
         public static readonly List<GameObject> Objects = new List<GameObject>();
         public static readonly List<Exception> Errors = new List<Exception>();
         public static string SceneName { get; private set; }
+        public static int ScenesLoaded { get; private set; }
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<(MonoBehaviour owner, string method, float at)> Invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<Routine> Routines = new List<Routine>();
@@ -281,6 +282,7 @@ namespace UnityEngine
         {
             var scene = scenes[name];
             SceneName = name;
+            ScenesLoaded++;
             holding = true;
             scene.build();
             holding = false;
