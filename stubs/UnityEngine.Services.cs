@@ -94,13 +94,6 @@ namespace UnityEngine
         public static float GetFloat(string key) => float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out var v) ? v : 0;
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
         public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
-
-        public static void DeleteAll()
-        {
-            Get("");
-            values.Clear();
-            File.WriteAllText(path, "");
-        }
     }
 
     /// <summary>Reads files of key=value lines; lines without '=' are skipped.</summary>

@@ -30,11 +30,13 @@ public abstract class GameTest : IDisposable
         Program.Start();
     }
 
+    /// <summary>Fails the test on any exception a script, the stand-ins or the host threw.</summary>
     public void Dispose()
     {
         Console.SetOut(console);
         File.Delete(prefs);
         Environment.SetEnvironmentVariable("REMOTE_CONFIG_FILE", null);
+        Assert.Empty(Engine.Errors);
     }
 
     protected void ToMain(params string[] saved)
