@@ -112,11 +112,12 @@ public static class Program
         foreach (var text in texts)
         {
             // A name that stands more than once, like a bonus's Amount, is shown with its parent's.
-            var name = texts.Count(t => t.name == text.name) > 1 ? text.transform.parent.gameObject.name + "/" + text.name : text.name;
+            var name = text.gameObject.name;
+            if (texts.Count(t => t.gameObject.name == name) > 1) name = text.transform.parent.gameObject.name + "/" + name;
             Console.WriteLine(name + ": " + Regex.Replace(text.text, "<[^>]*>", "").Replace("\n", " ") + (text.color.Equals(Color.red) ? " (red)" : ""));
         }
         foreach (var g in live.Where(g => g.GetComponent<Button>() != null)) Console.WriteLine("[" + g.name + "]");
-        foreach (var input in live.Select(g => g.GetComponent<InputField>()).Where(f => f != null)) Console.WriteLine(input.name + " field: " + input.text);
+        foreach (var input in live.Select(g => g.GetComponent<InputField>()).Where(f => f != null)) Console.WriteLine(input.gameObject.name + " field: " + input.text);
         if (UnityEngine.Object.FindObjectOfType<FPSDisplay>() != null && GUI.lastLabel != null) Console.WriteLine("FPS: " + GUI.lastLabel);
         if (Engine.SceneName == "ShipSelectionScene" && ShipSelection.instance != null && ShipSelection.instance.ShipItemList.Count > 0)
             Console.WriteLine("Selected ship: " + ShipSelection.instance.ShipItemList[ShipSelection.instance.SelectedShipIndex].Name);
