@@ -11,6 +11,9 @@ public class CameraShake : MonoBehaviour
 
     public static CameraShake instance;
 
+    // The camera's resting place, kept so a shake restarted mid-way still returns to it.
+    Vector3 originalCamPos;
+
 	/// <summary>
 	/// instance is set in Start, so it stays null until this object's first frame.
 	/// </summary>
@@ -25,6 +28,7 @@ public class CameraShake : MonoBehaviour
         {
             instance = this;
         }
+        originalCamPos = Camera.main.transform.position;
 	}
 
     private void InitializeValues()
@@ -46,8 +50,6 @@ public class CameraShake : MonoBehaviour
     {
 
         float elapsed = 0.0f;
-
-        Vector3 originalCamPos = Camera.main.transform.position;
 
         while (elapsed < duration)
         {

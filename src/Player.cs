@@ -417,6 +417,7 @@ public class Player : MonoBehaviour
         // The bonus time is added on top of the normal ShieldTimer.
         time += ShieldTimer;
 
+        bonusShieldActive = true;
         isShieldActive = true;
         ShieldImage.SetActive(true);
         UIManager.instance.ActivateIndicator(0, time);

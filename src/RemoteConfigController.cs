@@ -14,8 +14,8 @@ public class RemoteConfigController : MonoBehaviour
     /// </summary>
     void Start()
     {
-        Firebase.FirebaseApp.CheckDependencies();
-        if (Firebase.FirebaseApp.CheckDependencies() == DependencyStatus.Available)
+        dependencyStatus = Firebase.FirebaseApp.CheckDependencies();
+        if (dependencyStatus == DependencyStatus.Available)
         {
             GameManager.instance.SetDefaultValues();
             FetchData();

@@ -10,7 +10,7 @@ public class ShipProperties : MonoBehaviour
 
     public List<ShipData> ShipDataDict;
 
-    public ShipProperties instance; 
+    public static ShipProperties instance; 
     // Start is called before the first frame update
     void Start()
     {

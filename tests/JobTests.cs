@@ -132,17 +132,19 @@ public class JobTests : GameTest
     [Fact]
     public void Job10_PreRunBonuses()
     {
-        Start("TotalCoins=150");
+        Start("TotalCoins=225");
         Do("click Play", "click Next");
         Assert.True(Shown("PowerupPanel"));
-        Do("click BuyMultiplier", "click BuyMagnet");
+        Do("click BuyMultiplier", "click BuyMagnet", "click BuyShield");
         Assert.Equal(0, PlayerPrefs.GetInt("TotalCoins"));
         Do("click Play", "wait 1.6");
         Assert.Equal(2, PointManager.instance.Multiplier);
         Assert.Equal("2", Text("ScoreText"));
         Assert.True(Get("SideMagnet").activeSelf);
+        Touch(PoolManager.instance.PowerUpList[1][0]);
         Do("wait 9");
         Assert.Equal(1, PointManager.instance.Multiplier);
+        Assert.True(Player.instance.ShieldImage.activeSelf);
         Die();
         Assert.False(BonusPowerupManager.instance.bonusMultiplierSelected);
     }
@@ -277,6 +279,7 @@ public class JobTests : GameTest
         Assert.Equal(1L, Figure("GameOver", "LastScore"));
         Assert.False(Shown("GameOverScreen"));
         Do("wait 2");
+        Assert.Equal(new Vector3(0, 0, -10), camera.position);
         Assert.True(Shown("GameOverScreen"));
         Assert.Equal("1", Text("GameOverScore"));
         Assert.Equal("1", Text("BestScore"));
