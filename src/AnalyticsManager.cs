@@ -57,20 +57,19 @@ public class AnalyticsManager : MonoBehaviour
     /// </summary>
     public void AnalyticsPush() 
     {
-        // The casts pick the Parameter overloads for long and double.
         Parameter[] game_end_data = new Parameter[]
         {
             new Parameter("DeviceID", analytics.DeviceID),
             new Parameter("DeviceName", analytics.DeviceModel),
-            new Parameter("TotaGameLaunch", (long)analytics.TotalGameLaunch),
-            new Parameter("TotalGameplayTime", (double)analytics.TotalGameplayTime),
-            new Parameter("Coins", (long)analytics.Coins),
-            new Parameter("Magnets", (long)analytics.Magnets),
-            new Parameter("Shields", (long)analytics.Shields),
-            new Parameter("Booster", (long)analytics.Booster),
-            new Parameter("Multiplier", (long)analytics.Multiplier),
-            new Parameter("LastScore", (long)analytics.LastScore),
-            new Parameter("PlayTimeSec", (long)analytics.PlayTimeSec)
+            new Parameter("TotaGameLaunch", analytics.TotalGameLaunch),
+            new Parameter("TotalGameplayTime", analytics.TotalGameplayTime),
+            new Parameter("Coins", analytics.Coins),
+            new Parameter("Magnets", analytics.Magnets),
+            new Parameter("Shields", analytics.Shields),
+            new Parameter("Booster", analytics.Booster),
+            new Parameter("Multiplier", analytics.Multiplier),
+            new Parameter("LastScore", analytics.LastScore),
+            new Parameter("PlayTimeSec", analytics.PlayTimeSec)
         };
 
         FirebaseAnalytics.LogEvent("GameOver", game_end_data);

@@ -333,7 +333,7 @@ public class Player : MonoBehaviour
     {
         // Cast to float so the ratio is fractional, e.g. 1 of 3 health gives a bar one third of
         // InitialBarScale.x wide.
-        float healthPercent = ((float)CurrentHealth / (float)MaxHealth);
+        float healthPercent = (float)CurrentHealth / MaxHealth;
         HealthBar.transform.localScale = new Vector3( InitialBarScale.x * healthPercent, 
             InitialBarScale.y, InitialBarScale.z);
     }
