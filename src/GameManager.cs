@@ -336,7 +336,7 @@ public class GameManager : MonoBehaviour
     {
         GameStarted = false;
         // The game-over screen appears 2 s after the hit so the collision can play out.
-        base.StartCoroutine("CallShowGameOverScreenLate");
+        StartCoroutine("CallShowGameOverScreenLate");
     }
 
     /// <summary>

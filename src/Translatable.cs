@@ -14,15 +14,13 @@ public class TranslatableButton : Translatable
     {
         // Subscribe, then apply once immediately, so the title shows the current language from the
         // first frame.
-        LanguageManager.Instance.LanguageChanged += new System.EventHandler(Instance_LanguageChanged);
+        LanguageManager.Instance.LanguageChanged += Instance_LanguageChanged;
         Instance_LanguageChanged(null, System.EventArgs.Empty);
     }
 
     public void OnDestroy()
     {
-        // A new delegate for the same method and target still unsubscribes, because delegates
-        // compare by target and method.
-        LanguageManager.Instance.LanguageChanged -= new System.EventHandler(Instance_LanguageChanged);
+        LanguageManager.Instance.LanguageChanged -= Instance_LanguageChanged;
     }
 
     void Instance_LanguageChanged(object sender, System.EventArgs e)

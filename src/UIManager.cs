@@ -166,13 +166,13 @@ public class UIManager : MonoBehaviour
     {
         // Player.OnSuccessfullPass is static and outlives this scene, so UpdateScore is removed
         // before leaving.
-        Player.OnSuccessfullPass -= new Player.SuccessfullPass(UpdateScore);
+        Player.OnSuccessfullPass -= UpdateScore;
         GameManager.instance.ReturnToMenu();
     }
 
     public void RestartButtonClicked()
     {
-        Player.OnSuccessfullPass -= new Player.SuccessfullPass(UpdateScore);
+        Player.OnSuccessfullPass -= UpdateScore;
         GameManager.instance.RestartGame();
     }
 
